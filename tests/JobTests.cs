@@ -1,0 +1,78 @@
+using Xunit;
+using static Program;
+
+// a test a job, through the scene and input lines of play/
+public class JobTests {
+    public JobTests() => Scene();
+
+    // a tank straight up from each ledge to the next; gives the last line
+    string Climb(int ledges) {
+        var line = "";
+        for (; ledges > 0; ledges--) {
+            Play("40 Jump");
+            line = Play("200");
+        }
+        return line;
+    }
+
+    [Fact]
+    public void StartFillsTheTankAndFadesTheAlert() {
+        Assert.Equal("x 0.68 y -4.00 | Fuel 100% | normal facing left | jet off | camera y 0.5 crater | alert \"Escape The Crater\" 0.04", Play("1"));
+        Assert.EndsWith("\"Escape The Crater\" 1.02", Play("249"));
+        Assert.EndsWith("\"\" -0.02", Play("60"));
+    }
+
+    [Fact]
+    public void JumpThrustsWhileFuelLasts() {
+        Assert.Contains("Fuel 75% | thrust facing left | jet on", Play("10 Jump"));
+        Assert.True(controls.transform.position.y > -3.95f);
+        Assert.Contains("jet off", Play("1"));
+        Assert.Contains("Fuel 0% | normal facing left | jet off", Play("31 Jump"));
+        Play("100 Jump");
+        Assert.True(controls.transform.position.y < 2.5f);
+    }
+
+    [Fact]
+    public void HorizontalSteersAfterTenStepsInTheAir() {
+        Play("25 Jump Right");
+        Assert.Equal(0.68f, controls.transform.position.x);
+        Assert.Contains("facing right", Play("15 Jump Right"));
+        Assert.True(controls.transform.position.x > 0.7f);
+    }
+
+    [Fact]
+    public void FlatGroundRefuelsThirtyStepsAfterTheLastBoost() {
+        Play("4 Jump");
+        Assert.Contains("Fuel 90%", Play("30"));
+        Assert.Contains("Fuel 92.5%", Play("1"));
+        Assert.Contains("Fuel 100%", Play("100"));
+    }
+
+    [Fact]
+    public void TheSlopeMakesARagdollUntilFlatGround() {
+        Play("20 Jump Right");
+        Play("77 Right");
+        Assert.Contains("Fuel 50% | ragdoll", Play("3 Jump"));
+        Assert.Contains("normal", Play("50"));
+    }
+
+    [Fact]
+    public void TheCameraMovesByScreensAndShowsSkyAtTheTop() {
+        Assert.Contains("camera y 12.5 crater", Climb(2));
+        Assert.Contains("camera y 144.5 sky", Climb(22));
+    }
+
+    [Fact]
+    public void TheTopLedgeWinsAndTurnsInputOff() {
+        Climb(24);
+        Assert.Contains("jet off | camera y 144.5 sky | alert \"Made It\"", Play("10 Jump"));
+        Assert.Contains("\"Press Esc To Go Back\"", Play("350"));
+    }
+
+    [Fact]
+    public void EscapeResetsToTheSpawnWithAFullTank() {
+        Climb(24);
+        Assert.Matches("^x 0.68 y -4.00 \\| Fuel 100% .* \"Escape The Crater\"", Play("2 Esc"));
+        Assert.Contains("jet on", Play("5 Jump"));
+    }
+}
