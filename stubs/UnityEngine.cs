@@ -149,7 +149,7 @@ public class MonoBehaviour : Component {
     public void StopCoroutine(Coroutine coroutine) => PlayerLoop.coroutines.Remove(coroutine);
 }
 
-// start, then each frame: fixed update, physics, update, due coroutines
+// start, then each frame: fixed update, physics, update, coroutines; by name
 public static class PlayerLoop {
     public static List<Component> components = new();
     public static List<Coroutine> coroutines = new();
@@ -167,7 +167,6 @@ public static class PlayerLoop {
         Input.keysDown.Clear();
     }
 
-    // to the next yield, then a frame's or its seconds' wait
     public static void Resume(Coroutine coroutine) {
         if (!coroutine.routine.MoveNext())
             coroutines.Remove(coroutine);
@@ -175,7 +174,6 @@ public static class PlayerLoop {
             coroutine.due = Time.frameCount + (coroutine.routine.Current is WaitForSeconds wait ? (int)MathF.Round(wait.seconds / Time.deltaTime) : 1);
     }
 
-    // unity calls the private methods by name
     static void Call(string name) {
         foreach (var behaviour in components.OfType<MonoBehaviour>())
             behaviour.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(behaviour, null);

@@ -1,11 +1,10 @@
 using Xunit;
 using static Program;
 
-// a test a job, through the scene and input lines of play/
 public class JobTests {
     public JobTests() => Scene();
 
-    // a tank straight up from each ledge to the next; gives the last line
+    // a tank up to each next ledge
     string Climb(int ledges) {
         var line = "";
         for (; ledges > 0; ledges--) {
@@ -24,20 +23,17 @@ public class JobTests {
 
     [Fact]
     public void JumpThrustsWhileFuelLasts() {
-        Assert.Contains("Fuel 75% | thrust facing left | jet on", Play("10 Jump"));
-        Assert.True(controls.transform.position.y > -3.95f);
+        Assert.Contains("y -3.93 | Fuel 75% | thrust facing left | jet on", Play("10 Jump"));
         Assert.Contains("jet off", Play("1"));
         Assert.Contains("Fuel 0% | normal facing left | jet off", Play("31 Jump"));
-        Play("100 Jump");
-        Assert.True(controls.transform.position.y < 2.5f);
+        Assert.Contains("y 2.00 | Fuel 0%", Play("100 Jump"));
     }
 
     [Fact]
     public void HorizontalSteersAfterTenStepsInTheAir() {
         Play("25 Jump Right");
         Assert.Equal(0.68f, controls.transform.position.x);
-        Assert.Contains("facing right", Play("15 Jump Right"));
-        Assert.True(controls.transform.position.x > 0.7f);
+        Assert.Matches("^x 0.77 .* facing right", Play("15 Jump Right"));
     }
 
     [Fact]
@@ -58,21 +54,25 @@ public class JobTests {
 
     [Fact]
     public void TheCameraMovesByScreensAndShowsSkyAtTheTop() {
-        Assert.Contains("camera y 12.5 crater", Climb(2));
-        Assert.Contains("camera y 144.5 sky", Climb(22));
+        Climb(1);
+        Play("40 Jump");
+        Assert.Matches("y 6.47 .* camera y 0.5 crater", Play("2"));
+        Assert.Matches("y 6.71 .* camera y 12.5 crater", Play("1"));
+        Assert.Contains("camera y 144.5 sky", Climb(23));
     }
 
     [Fact]
     public void TheTopLedgeWinsAndTurnsInputOff() {
-        Climb(24);
-        Assert.Contains("jet off | camera y 144.5 sky | alert \"Made It\"", Play("10 Jump"));
-        Assert.Contains("\"Press Esc To Go Back\"", Play("350"));
+        Climb(23);
+        Assert.Contains("\"Made It\"", Play("50 Jump"));
+        Assert.Contains("Fuel 0% | normal facing left | jet off | camera y 144.5 sky | alert \"\"", Play("346 Jump Right"));
+        Assert.Contains("\"Press Esc To Go Back\"", Play("3"));
     }
 
     [Fact]
     public void EscapeResetsToTheSpawnWithAFullTank() {
         Climb(24);
         Assert.Matches("^x 0.68 y -4.00 \\| Fuel 100% .* \"Escape The Crater\"", Play("2 Esc"));
-        Assert.Contains("jet on", Play("5 Jump"));
+        Assert.Contains("jet on | camera y 0.5 crater", Play("15 Jump"));
     }
 }
