@@ -74,5 +74,6 @@ public class JobTests {
         Climb(24);
         Assert.Matches("^x 0.68 y -4.00 \\| Fuel 100% .* \"Escape The Crater\"", Play("2 Esc"));
         Assert.Contains("jet on | camera y 0.5 crater", Play("15 Jump"));
+        Assert.Contains("\"Made It\"", Climb(24));
     }
 }

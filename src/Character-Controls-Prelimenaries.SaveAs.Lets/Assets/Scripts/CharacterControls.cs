@@ -90,6 +90,7 @@ public class CharacterControls : MonoBehaviour {
         _spirteRenderer.flipX = true;
         _rigidbody.velocity = new Vector3(0, 0, 0);
         inputEnabled = true;
+        won = false;
     }
     private bool inputEnabled = true;
     void Start() {
