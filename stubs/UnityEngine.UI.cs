@@ -1,5 +1,4 @@
-// the stand-in's text component and the namespaces that the script names
-namespace Unity.IO.LowLevel.Unsafe { }
+// the stand-in's text component, part of the plain stand-in for the unity engine
 namespace UnityEngine.UI {
     public class Text : Component {
         public string text;
